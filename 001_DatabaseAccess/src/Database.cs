@@ -282,7 +282,7 @@ public class DatabaseForm : System.Windows.Forms.Form
 		this.listbox=listbox;
 		this.itemCount=itemCount;
 
-		for (int i=0; i<itemCount-1;i++)
+		for (int i=0; i<itemCount;i++)
 			{
 			lbxActions.Items.Add(listbox[i].ToString());
 			}

@@ -1,5 +1,5 @@
 using System;
-using dbdll;
+using DatabaseAccess;
 using System.Windows.Forms;
 using System.IO;
 
@@ -17,7 +17,7 @@ namespace badListdll
 			int numUlist;
 			string file;
 			string file2;	// unBadList file
-        dbdll.db dBase;
+        DatabaseAccess.Database dBase;
 
         ////////////////////////////////////////////////////////////////////////
         // constructor
@@ -100,7 +100,7 @@ namespace badListdll
         /// <summary>
         /// Only the database is kept here, so the list fields stay null and both counts stay zero.
         /// </summary>
-        public badList(ref dbdll.db dBase)
+        public badList(ref DatabaseAccess.Database dBase)
         {
             this.dBase = dBase;
         }

@@ -78,6 +78,7 @@ namespace Project2
             this.lbxBad.Size = new System.Drawing.Size(144, 238);
             this.lbxBad.TabIndex = 0;
             this.lbxBad.SelectedIndexChanged += new System.EventHandler(this.lbxBad_SelectedIndexChanged);
+            this.lbxBad.DoubleClick += new System.EventHandler(this.lbxBadClick);
             // 
             // lbxBadSites
             // 
@@ -278,6 +279,17 @@ namespace Project2
         }
 
 		/// <summary>
+		/// The program's data folder: the fixed folder under the user's application data, with
+		/// the trailing separator.
+		/// </summary>
+		public static string dataPath()
+		{
+            string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData).ToString();
+            path += "\\kraken reports\\";
+            return path;
+		}
+
+		/// <summary>
 		/// Reads the filter files from the fixed folder under the user's application data. It
 		/// ignores the path any alter form used.
 		/// </summary>
@@ -285,8 +297,7 @@ namespace Project2
 		{//show filters which caused the site to be blocked
             recorddll.record[] noteR = new recorddll.record[loadD.newSize];
             int w;
-            string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData).ToString();
-            path += "\\kraken reports\\";
+            string path = dataPath();
             for (int i = 0; i < numBad; i++)
             {
                 if (bad[i].getName() == (Convert.ToString(lbxBad.SelectedItem)))

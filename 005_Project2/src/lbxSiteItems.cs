@@ -89,8 +89,9 @@ namespace Project2
         /// </summary>
         private void WinForm1_Load(object sender, System.EventArgs e)
 		{           
-            // Sized to the total record count from the last load; the list box index is checked
-            // against this length before any entry is opened.
+            // Sized to the total record count from the last load, then replaced by the site's
+            // records; the list box index is checked against this length before any entry is
+            // opened.
             siteArray = new recorddll.record[loadD.newSize];
             string user = user1;
             lbxSiteItems.Items.Clear();
@@ -98,6 +99,9 @@ namespace Project2
             // applies the same mapping in every per-user lookup.
             if (user == "Unknown User")
                 user = "-";
+            siteArray = loadD.getItems(user, serverName);
+            for (int i = 0; i < siteArray.Length; i++)
+                lbxSiteItems.Items.Add(siteArray[i].url);
 		}
         #endregion
         /// <summary>
@@ -352,7 +356,7 @@ namespace Project2
             this.path = path;
             proxy = opt.proxy;
             aSize = opt.aSize;
-            string file = opt.file;
+            string[] file = opt.file;
             // Any order other than "User" groups records by client host instead.
             if (opt.order == "User")
                 byUser = true;
@@ -370,7 +374,7 @@ namespace Project2
             return success;
         }
         /// <summary>
-        /// Reads each file in opt.file2 using the parser chosen by opt.proxy and adds each record
+        /// Reads each file in opt.file using the parser chosen by opt.proxy and adds each record
         /// to the logUser that owns it. The record counter i runs across all files, so record
         /// numbers stay unique over the whole load.
         /// </summary>
@@ -407,8 +411,8 @@ namespace Project2
                 counter = 0;
 
                 // Copied to an array so the file list is fixed for the length of the load.
-                string[] test = new string[opt.file2.Count];
-                opt.file2.CopyTo(test);
+                string[] test = new string[opt.file.Length];
+                opt.file.CopyTo(test, 0);
 
                 string username = "";
                 // A new address map and name cache are built on every load; DNS results are cached
@@ -547,6 +551,7 @@ namespace Project2
                                                 else
                                                 {
                                                     log.writeLog("Malfomed record near line " + i + ": " + line);
+                                                    counter++;
                                                     // Undoes the increment below so malformed lines do
                                                     // not consume a record number; newSize counts only
                                                     // accepted records.
@@ -670,6 +675,7 @@ namespace Project2
                                                 else
                                                 {
                                                     log.writeLog("Malfomed record near line " + i + ": " + line);
+                                                    counter++;
                                                     i--;
                                                 }
 
@@ -809,6 +815,7 @@ namespace Project2
                                                     // other branches.
                                                     i--;
                                                     log.writeLog("Malfomed record near line " + i + ": " + line);
+                                                    counter++;
                                                 }
                                             }
                                             catch

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using logVersiondll;
 using logCheckdll;
 using logWriterdll;
 using addressMapperdll;
@@ -518,6 +517,7 @@ this.cmdRemove.Enabled = false;
 			this.chbxBad.Size = new System.Drawing.Size(200, 24);
 			this.chbxBad.TabIndex = 8;
 			this.chbxBad.Text = "Check Data For Filtered Sites";
+			this.chbxBad.CheckedChanged += new System.EventHandler(this.chbxBad_CheckedChanged);
 			// 
 			// chbxAdvanced
 			// 
@@ -527,6 +527,7 @@ this.cmdRemove.Enabled = false;
 			this.chbxAdvanced.Size = new System.Drawing.Size(184, 24);
 			this.chbxAdvanced.TabIndex = 7;
 			this.chbxAdvanced.Text = "Display Advanced Information";
+			this.chbxAdvanced.CheckedChanged += new System.EventHandler(this.chbxAdvanced_CheckedChanged);
 			// 
 			// chkShowMSN
 			// 

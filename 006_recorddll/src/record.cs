@@ -431,11 +431,10 @@ namespace recorddll
 						// 30 minutes. Only a fraction of exactly "5" adds minutes; "5.25" adds 5
 						// hours only.
 						var offset = serverOffset.Split('.');
-                        // For "-3.5" the hours become -3 but the 30 minutes are still added,
-                        // giving -2:30 rather than -3:30.
+                        // The half hour takes the sign of the hours: "-3.5" gives -3:30.
                         localTime = localTime.AddHours(Convert.ToDouble(offset[0]));
                         if (offset.Length == 2)
-                            if (offset[1] == "5") localTime = localTime.AddMinutes(30);
+                            if (offset[1] == "5") localTime = localTime.AddMinutes(offset[0].StartsWith("-") ? -30 : 30);
                     }
                     catch { }
 					
@@ -463,7 +462,7 @@ namespace recorddll
 						var offset = serverOffset.Split('.');
                         localTime = localTime.AddHours(Convert.ToDouble(offset[0]));
                         if (offset.Length == 2)
-                            if (offset[1] == "5") localTime = localTime.AddMinutes(30);
+                            if (offset[1] == "5") localTime = localTime.AddMinutes(offset[0].StartsWith("-") ? -30 : 30);
                     }
                     catch { }
 					timeToReturn = Convert.ToString(localTime);
@@ -488,7 +487,7 @@ namespace recorddll
 					var offset = serverOffset.Split('.');
 					localTime = localTime.AddHours(Convert.ToDouble(offset[0]));
 					if (offset.Length == 2)
-						if (offset[1] == "5") localTime = localTime.AddMinutes(30);
+						if (offset[1] == "5") localTime = localTime.AddMinutes(offset[0].StartsWith("-") ? -30 : 30);
 
 					timeToReturn = localTime.ToString();
 				}
