@@ -23,6 +23,23 @@ namespace tests
 		}
 
 		[Fact]
+		public void aDnsNameComesBeforeTheMap()
+		{
+			string path = testData.folder();
+			// Only 127.0.0.1, so that no lookup leaves this machine.
+			File.WriteAllText(path + "local.log", File.ReadAllLines(testData.log("squid.log"))[0].Replace("192.0.2.1 ", "127.0.0.1 "));
+			progOpt opt = testData.options(path, "squid.log", "Squid Native", "IP Address");
+			opt.file = new[] { path + "local.log" };
+			opt.useAddressMapping = true;
+			opt.useDNSMapping = true;
+			File.WriteAllText(opt.addressMappingFile, "127.0.0.1=Front Desk\n");
+			loader loadD = testData.load(opt, path);
+
+			Assert.Equal(System.Net.Dns.GetHostEntry("127.0.0.1").HostName, ((loguserdll.logUser)loadD.logUsers[0]).getUser());
+			Assert.NotEqual("Front Desk", ((loguserdll.logUser)loadD.logUsers[0]).getUser());
+		}
+
+		[Fact]
 		public void mappingsAreRemovedAndSaved()
 		{
 			string file = testData.folder() + "addressMap.txt";

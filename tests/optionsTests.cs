@@ -25,6 +25,8 @@ namespace tests
 			testData.control<RadioButton>(frm, "rbtnUserOrderName").Checked = true;
 			testData.control<CheckBox>(frm, "chkShowMSN").Checked = false;
 			testData.control<CheckBox>(frm, "chbxAdvanced").Checked = true;
+			// Its handler changes the shared options at once, before Ok.
+			Assert.True(opt.advancedSiteInformation);
 			testData.control<CheckBox>(frm, "chbxUseAddressMapping").Checked = true;
 			testData.control<NumericUpDown>(frm, "serverOffset").Value = -3.5m;
 			ListBox map = testData.control<ListBox>(frm, "lbxMap");
