@@ -53,15 +53,20 @@ namespace loguserdll
 			}
 		}
 
+		private decimal totalBytes()
+		{
+			decimal bytes = 0;
+			foreach (record item in records)
+				bytes += toNumber(item.bytes);
+			return bytes;
+		}
+
 		/// <summary>
 		/// Total downloads in megabytes of 1048576 bytes.
 		/// </summary>
 		public float getUserDownloads()
 		{
-			decimal bytes = 0;
-			foreach (record item in records)
-				bytes += toNumber(item.bytes);
-			return (float)(bytes / 1048576);
+			return (float)(totalBytes() / 1048576);
 		}
 
 		private decimal elapsedSeconds()
@@ -88,10 +93,7 @@ namespace loguserdll
 			decimal seconds = elapsedSeconds();
 			if (seconds == 0)
 				return 0;
-			decimal bytes = 0;
-			foreach (record item in records)
-				bytes += toNumber(item.bytes);
-			return Math.Round(bytes / 1024 / seconds, 3);
+			return Math.Round(totalBytes() / 1024 / seconds, 3);
 		}
 
 		/// <summary>
