@@ -35,6 +35,27 @@ namespace tests
 		}
 
 		[Fact]
+		public void longListsAreReadWhole()
+		{
+			string path = testData.folder();
+			string[] list = new string[1700];
+			string[] unblocked = new string[1700];
+			for (int i = 0; i < list.Length; i++)
+			{
+				list[i] = "*blocked" + i + ".example.net*";
+				unblocked[i] = "*allowed" + i + "*";
+			}
+			File.WriteAllLines(path + "list.txt", list);
+			File.WriteAllLines(path + "unblocked.txt", unblocked);
+			badList lists = new badList(path + "list.txt", path + "unblocked.txt");
+
+			Assert.Equal(1700, lists.listNumBad());
+			Assert.Equal(1700, lists.UlistNumBad());
+			Assert.Equal("*blocked1699.example.net*", lists.yBad("http://blocked1699.example.net/"));
+			Assert.False(lists.badSite("http://blocked1699.example.net/allowed1699"));
+		}
+
+		[Fact]
 		public void missingListsAreMadeEmpty()
 		{
 			string path = testData.folder();

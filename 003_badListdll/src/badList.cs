@@ -29,8 +29,11 @@ namespace badListdll
 			this.file2 = file2;
 
             int k = 1500;
-            // Locals shadow the fields and are copied to them only at the end; each array has 1600
-            // slots.
+            // k grows to the longer of the two files, so every line has a slot.
+            if (File.Exists(file)) k = Math.Max(k, File.ReadAllLines(file).Length);
+            if (File.Exists(file2)) k = Math.Max(k, File.ReadAllLines(file2).Length);
+            // Locals shadow the fields and are copied to them only at the end; each array has 100
+            // slots more than k.
             string[] list = new string[k + 100];
             string[] Ulist = new string[k + 100];
             string line;
