@@ -158,6 +158,17 @@ namespace tests
 			testData.control<Button>(frm, "cmdDelete").PerformClick();
 			testData.control<Button>(frm, "cmdCancel").PerformClick();
 			Assert.Equal(new[] { "*first*", "*three*" }, File.ReadAllLines(path + "list.txt"));
+
+			// Edit on an empty list has no entry to replace.
+			testData.filters(path, "", "");
+			frm = new alter();
+			frm.path = path;
+			frm.Show();
+			testData.control<Button>(frm, "cmdEdit").PerformClick();
+			testData.control<Button>(frm, "cmdUEdit").PerformClick();
+			testData.control<Button>(frm, "cmdClose").PerformClick();
+			Assert.Empty(File.ReadAllLines(path + "list.txt"));
+			Assert.Empty(File.ReadAllLines(path + "unblocked.txt"));
 		}
 	}
 }

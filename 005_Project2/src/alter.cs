@@ -468,6 +468,10 @@ namespace Project2
 
 		private void cmdUEdit_Click(object sender, System.EventArgs e)
 		{
+			if (lbxUnblocked.SelectedIndex < 0)
+			{
+				return;
+			}
 			Ulists[lbxUnblocked.SelectedIndex] = txtUEdit.Text;
 			txtUEdit.Text = "";
 			this.loadUlists();
@@ -475,6 +479,10 @@ namespace Project2
 
 		private void cmdEdit_Click(object sender, System.EventArgs e)
 		{
+			if (lbxList.SelectedIndex < 0)
+			{
+				return;
+			}
 			lists[lbxList.SelectedIndex] = txtEdit.Text;
 			txtEdit.Text = "";
 			this.loadLists();

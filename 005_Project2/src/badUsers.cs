@@ -157,10 +157,8 @@ namespace Project2
 
                     if (lbxBadSites.SelectedIndex != -1)
                     {
-                        // A new menu is built from the shared items at each right-click, rather
-                        // than using cmbadSites.
-                        ContextMenu cm = new ContextMenu(new MenuItem[] { menuItem1, menuItem2, menuItem3 });
-                        cm.Show(this, PointToClient(Control.MousePosition));
+                        // The form's own menu is shown at each right-click.
+                        cmbadSites.Show(this, PointToClient(Control.MousePosition));
                     }
                 }
             }
@@ -239,6 +237,7 @@ namespace Project2
                     }
                 }
             }//end for all Bad
+            sI.Dispose();
 		}
 
 		/// <summary>

@@ -684,6 +684,10 @@ namespace Project2
                                             }
                                             catch
                                             {
+                                                // Too few real fields behind the padding: logged,
+                                                // and its record number given back, as above.
+                                                log.writeLog("Malfomed record near line " + i + ": " + line);
+                                                i--;
                                             }
 
                                             line = sr.ReadLine();
@@ -828,6 +832,7 @@ namespace Project2
                                         break;
                                     default:
                                         MessageBox.Show("error on file  " + proxy);
+                                        sr.Close();
                                         break;
                                 }
                             }

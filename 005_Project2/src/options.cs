@@ -849,8 +849,8 @@ this.cmdRemove.Enabled = false;
 		{
 			try
 			{
-				openFile.ShowDialog();
-				if(!openFile.FileName.Equals(""))
+				// A cancelled dialog keeps the last file name, so only Ok adds a file.
+				if(openFile.ShowDialog() == DialogResult.OK && !openFile.FileName.Equals(""))
 				{
 					// The chosen log is copied under a fixed name in path\temp so that logCheck
 					// reads a private copy.

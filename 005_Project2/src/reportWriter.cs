@@ -44,12 +44,14 @@ namespace Project2
 
 			string reportPath = data.path + "reports/";
 
-			StreamWriter report;
+			StreamWriter report = null;
 			string reportName = "";
 
 			try
 			{
 				reportName = Path.GetTempFileName() + ".html";
+				// GetTempFileName makes an empty file of the name without ".html"; only the report is kept.
+				File.Delete( Path.ChangeExtension( reportName, null ) );
 
 				report = new StreamWriter( reportName );
 
@@ -108,8 +110,16 @@ namespace Project2
 				report.WriteLine( "</body></html>" );
 				report.Close();
 			}
-			catch
+			catch( Exception x )
 			{
+				// A report cut short by an error is not passed off as whole.
+				errordll.error err = new errordll.error( x );
+				err.show();
+			}
+			finally
+			{
+				if( report != null )
+					report.Close();
 			}
 			return reportName;
 		}
@@ -120,7 +130,7 @@ namespace Project2
 				Directory.CreateDirectory( data.path + "reports/" );
 
 			string reportPath = data.path + "reports/";
-			StreamWriter report;
+			StreamWriter report = null;
 			string reportName = "";
 			string user;
 			float downloads = 0, totalDownloads = 0;
@@ -131,6 +141,8 @@ namespace Project2
 			try
 			{
 				reportName = Path.GetTempFileName() + ".html";
+				// GetTempFileName makes an empty file of the name without ".html"; only the report is kept.
+				File.Delete( Path.ChangeExtension( reportName, null ) );
 				report = new StreamWriter( reportName );
 
 				report.WriteLine( "<html>" );
@@ -225,15 +237,15 @@ namespace Project2
 
 				// write out average download rate
 				if( opt.showDownloadRate == true )
-					report.WriteLine( "<tr><td>Average Download Rate:</td><td>" + Math.Round(( totDRate / (decimal)data.numUsers ), 2) + " Kbps</td></tr>" );
+					report.WriteLine( "<tr><td>Average Download Rate:</td><td>" + Math.Round(( totDRate / (decimal)Math.Max( data.numUsers, 1 ) ), 2) + " Kbps</td></tr>" );
 
 				// write out average cache hits
 				if( opt.showCacheHit == true )
-					report.WriteLine( "<tr><td>Average Cache Hit Rate:</td><td>" + Math.Round(( totHRate / (decimal)data.numUsers ), 2) + " %</td></tr>" );
+					report.WriteLine( "<tr><td>Average Cache Hit Rate:</td><td>" + Math.Round(( totHRate / (decimal)Math.Max( data.numUsers, 1 ) ), 2) + " %</td></tr>" );
 
 				// write out average cache denied
 				if( opt.showCacheDenied == true )
-					report.WriteLine( "<tr><td>Average Cache Denied Rate:</td><td>" + Math.Round(( totDenRate / (decimal)data.numUsers ), 2) + " %</td></tr>" );
+					report.WriteLine( "<tr><td>Average Cache Denied Rate:</td><td>" + Math.Round(( totDenRate / (decimal)Math.Max( data.numUsers, 1 ) ), 2) + " %</td></tr>" );
 
 				// write out total bad sites
 				if( opt.checkBad == true )
@@ -241,7 +253,7 @@ namespace Project2
 
 				// write out msn messenger percentage
 				if( opt.showMSN == true )
-					report.WriteLine( "<tr><td>Average Percentage of MSN Messenger:</td><td>" + Math.Round(( totMRate / (decimal)data.numUsers ), 2) + "%</td></tr>" );
+					report.WriteLine( "<tr><td>Average Percentage of MSN Messenger:</td><td>" + Math.Round(( totMRate / (decimal)Math.Max( data.numUsers, 1 ) ), 2) + "%</td></tr>" );
 
 
 				report.WriteLine( "</table>" );
@@ -249,8 +261,16 @@ namespace Project2
 				report.WriteLine( "</body></html>" );
 				report.Close();
 			}
-			catch
+			catch( Exception x )
 			{
+				// A report cut short by an error is not passed off as whole.
+				errordll.error err = new errordll.error( x );
+				err.show();
+			}
+			finally
+			{
+				if( report != null )
+					report.Close();
 			}
 			return reportName;
 		}
