@@ -423,7 +423,7 @@ namespace recorddll
 				{
 					// Squid native time is Unix epoch seconds, possibly fractional; e.g.
 					// "1000000000.123" is added as seconds from midnight on 1 January 1970.
-					localTime = Convert.ToDateTime("1/1/1970 12:00 AM");
+					localTime = new DateTime(1970, 1, 1);
 					localTime = localTime.AddSeconds(Convert.ToDouble(this.time));
                     try
                     {
@@ -455,7 +455,7 @@ namespace recorddll
 			{
                 try
                 {
-					localTime = Convert.ToDateTime("1/1/1970 12:00 AM");
+					localTime = new DateTime(1970, 1, 1);
 					localTime = localTime.AddSeconds(Convert.ToDouble(this.time));
                     try
                     {
@@ -480,22 +480,25 @@ namespace recorddll
 			{
 				//Caution: there apears to be no breaks in this time. There is no accounting
 				//For daylight savings time, or anything like that currently.
-				localTime = Convert.ToDateTime(this.time);
 				try
 				{
-					//now we offset
-					var offset = serverOffset.Split('.');
-					localTime = localTime.AddHours(Convert.ToDouble(offset[0]));
-					if (offset.Length == 2)
-						if (offset[1] == "5") localTime = localTime.AddMinutes(offset[0].StartsWith("-") ? -30 : 30);
+					localTime = Convert.ToDateTime(this.time);
+					try
+					{
+						//now we offset
+						var offset = serverOffset.Split('.');
+						localTime = localTime.AddHours(Convert.ToDouble(offset[0]));
+						if (offset.Length == 2)
+							if (offset[1] == "5") localTime = localTime.AddMinutes(offset[0].StartsWith("-") ? -30 : 30);
+					}
+					catch { }
 
 					timeToReturn = localTime.ToString();
 				}
 
 				catch (Exception error)
 				{
-					// If the offset fails here the parsed time is not used and the raw string is
-					// returned.
+					// If the time itself can't be read the raw string is returned.
 					System.Windows.Forms.MessageBox.Show(error.Message);
 				}
 			}
