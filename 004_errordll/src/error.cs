@@ -46,9 +46,16 @@ namespace errordll
 			{
 				// Opens in append mode, so each call adds one line and creates the file if absent.
 				StreamWriter sw = new StreamWriter(path,true);
-				// Fields are tab-separated; a multi-line stack trace spans several lines.
-				sw.WriteLine(e.Source+tab+e.Message+tab+e.TargetSite+tab+e.StackTrace);
-				sw.Close();
+				try
+				{
+					// Fields are tab-separated; a multi-line stack trace spans several lines.
+					sw.WriteLine(e.Source+tab+e.Message+tab+e.TargetSite+tab+e.StackTrace);
+				}
+				finally
+				{
+					// Closed even when the write fails, so the file isn't left locked.
+					sw.Close();
+				}
 			}
 			catch(Exception ex)
 			{
