@@ -140,6 +140,8 @@ namespace DatabaseAccess
 					log.writeLog("Error executing sql " + err.Message.ToString());;
 					errordll.error error =new errordll.error(err);
 					error.writeLog("error.txt");
+					// Passed on, so callers such as InsertIntoTable see the failure.
+					throw;
 				}
 			}
 
@@ -168,6 +170,8 @@ namespace DatabaseAccess
 				log.writeLog("Error executing sql " + err.Message.ToString());;
 				errordll.error error =new errordll.error(err);
 				error.writeLog("error.txt");
+				// Passed on: a failed query is not an empty table.
+				throw;
 			}
 			return(dt);
 			
