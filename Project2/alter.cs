@@ -300,7 +300,7 @@ namespace Project2
             this.Name = "alter";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Alter Filters";
-            this.Load += new System.EventHandler(this.WinForm1_Load);
+            this.Load += new System.EventHandler(this.alter_Load);
             this.groupBox2.ResumeLayout(false);
             this.ResumeLayout(false);
         }
@@ -309,7 +309,7 @@ namespace Project2
 		/// <summary>
 		/// path is joined straight to the file names, so it must end with a directory separator.
 		/// </summary>
-		private void WinForm1_Load(object sender, System.EventArgs e)
+		private void alter_Load(object sender, System.EventArgs e)
 		{
 			list = new badListdll.badList(this.path + "list.txt",this.path + "unblocked.txt");
 

@@ -77,17 +77,17 @@ namespace Project2
             this.Name = "itemsAccessed";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Items Accessed";
-            this.Load += new System.EventHandler(this.WinForm1_Load);
+            this.Load += new System.EventHandler(this.itemsAccessed_Load);
             this.ResumeLayout(false);
 
 		}
         #endregion
-        #region WinForm1_Load
+        #region itemsAccessed_Load
         /// <summary>
         /// Runs when the form is first shown, so setValues must have been called before Show, or
         /// loadD is null here.
         /// </summary>
-        private void WinForm1_Load(object sender, System.EventArgs e)
+        private void itemsAccessed_Load(object sender, System.EventArgs e)
 		{           
             // Sized to the total record count from the last load, then replaced by the site's
             // records; the list box index is checked against this length before any entry is
@@ -222,7 +222,7 @@ namespace Project2
 
 		}
         #endregion
-        #region WinForm1_Load
+        #region listBadSites_Load
         /// <summary>
         /// Fills the list with the flagged URLs of every badUserSites entry whose name equals this
         /// user, in array order.

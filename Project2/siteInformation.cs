@@ -305,13 +305,13 @@ namespace Project2
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Name = "siteInformation";
 			this.Text = "Site Information";
-			this.Load += new System.EventHandler(this.WinForm1_Load);
+			this.Load += new System.EventHandler(this.siteInformation_Load);
 			this.ResumeLayout(false);
 
 		}
 		#endregion
 
-		private void WinForm1_Load(object sender, System.EventArgs e)
+		private void siteInformation_Load(object sender, System.EventArgs e)
 		{
 			try
 			{
