@@ -356,7 +356,6 @@ namespace Project2
             this.path = path;
             proxy = opt.proxy;
             aSize = opt.aSize;
-            string[] file = opt.file;
             // Any order other than "User" groups records by client host instead.
             if (opt.order == "User")
                 byUser = true;
@@ -381,7 +380,6 @@ namespace Project2
         private bool loadData(bool all)
         {
             bool success = true;
-            addressMapperdll.addressMap remap = new addressMapperdll.addressMap(opt.addressMappingFile,ref log);
             string line;
             string[] temp;
             int i = 0;
@@ -392,16 +390,10 @@ namespace Project2
             int counter = 0;
             try
             {
-                string prox = proxy;
                 currentInd = -1;
                 numUsers = 0;
                 reload = false;
 
-                System.Collections.ArrayList tempArray = new System.Collections.ArrayList();
-
-                System.Collections.ArrayList tempArray2 = new System.Collections.ArrayList();
-                
-                
                 i = 0;
                 k = 0;
                 m = 0;
@@ -411,8 +403,8 @@ namespace Project2
                 counter = 0;
 
                 // Copied to an array so the file list is fixed for the length of the load.
-                string[] test = new string[opt.file.Length];
-                opt.file.CopyTo(test, 0);
+                string[] logFiles = new string[opt.file.Length];
+                opt.file.CopyTo(logFiles, 0);
 
                 string username = "";
                 // A new address map and name cache are built on every load; DNS results are cached
@@ -427,14 +419,14 @@ namespace Project2
                     if (reload == false)
                     {
                         i = 0;  
-                        for (int l = 0; l < test.Length; l++)
+                        for (int l = 0; l < logFiles.Length; l++)
                         {
-                            log.writeLog("Loading file " + test[l]+ " as "+proxy+".");
+                            log.writeLog("Loading file " + logFiles[l]+ " as "+proxy+".");
                             // Missing files are skipped without a message, after the "Loading
                             // file" log line is written.
-                            if (File.Exists(test[l]))
+                            if (File.Exists(logFiles[l]))
                             {
-                                StreamReader sr = new StreamReader(test[l]);
+                                StreamReader sr = new StreamReader(logFiles[l]);
 
                                 line = sr.ReadLine();
                                 
@@ -457,13 +449,13 @@ namespace Project2
                                                 
                                                 if (temp.Length > 9)
                                                 {
-                                                    string key = temp[k];
+                                                    string time = temp[k];
                                                     // Each skip loop advances to the next non-empty
                                                     // piece. A line with too few real fields but enough
                                                     // padding runs past the end, throws, and is caught
                                                     // by the per-line handler below.
                                                     for (k++; temp[k] == ""; k++) ;
-                                                    string duration = temp[k];
+                                                    string elapsed = temp[k];
                                                     for (k++; temp[k] == ""; k++) ;
                                                     string hostname = temp[k];
                                                     // In host mode the client address is the grouping
@@ -507,15 +499,15 @@ namespace Project2
                                                     }
 
                                                     for (k++; temp[k] == ""; k++) ;
-                                                    string duration2 = temp[k];
+                                                    string codeStatus = temp[k];
                                                     for (k++; temp[k] == ""; k++) ;
-                                                    string size = temp[k];
+                                                    string bytes = temp[k];
                                                     for (k++; temp[k] == ""; k++) ;
-                                                    string m2 = temp[k];
+                                                    string method = temp[k];
                                                     for (k++; temp[k] == ""; k++) ;
-                                                    string m2_2 = temp[k];
+                                                    string url = temp[k];
                                                     for (k++; temp[k] == ""; k++) ;
-                                                    string username2 = temp[k];
+                                                    string user = temp[k];
                                                     // In user mode the user field of the line is the
                                                     // grouping key and no address mapping applies.
                                                     if (byUser == true)
@@ -524,7 +516,7 @@ namespace Project2
                                                         for (j = 0; j < numUsers; j++)
                                                         {
                                                             loguserdll.logUser tempLogUserH = (loguserdll.logUser)logUsers[j];
-                                                            if (username2 == tempLogUserH.getUser())
+                                                            if (user == tempLogUserH.getUser())
                                                             {
                                                                 m++;
                                                                 userIndex = j;
@@ -532,7 +524,7 @@ namespace Project2
                                                         }
                                                         if (m < 1)
                                                         {
-                                                            logUsers.Add(new loguserdll.logUser(username2, numUsers, ref path, true,opt.order,opt.siteOrder,ref opt.serverOffset));
+                                                            logUsers.Add(new loguserdll.logUser(user, numUsers, ref path, true,opt.order,opt.siteOrder,ref opt.serverOffset));
                                                             userIndex = j;
                                                             numUsers++;
                                                         }
@@ -543,10 +535,10 @@ namespace Project2
                                                     // never returns null, so they advance exactly one
                                                     // piece each, even onto an empty one.
                                                     for (k++; temp[k] == null; k++) ;
-                                                    string action = temp[k];
+                                                    string peerstatusPeerhost = temp[k];
                                                     for (k++; temp[k] == null; k++) ;
-                                                    string hierarchy = temp[k];
-                                                    ((loguserdll.logUser)logUsers[userIndex]).addSite(new recorddll.record(i, key, duration, hostname, duration2, size, m2, m2_2, username2, action, hierarchy));
+                                                    string dataType = temp[k];
+                                                    ((loguserdll.logUser)logUsers[userIndex]).addSite(new recorddll.record(i, time, elapsed, hostname, codeStatus, bytes, method, url, user, peerstatusPeerhost, dataType));
                                                 }
                                                 else
                                                 {
@@ -589,13 +581,13 @@ namespace Project2
                                                 if (temp.Length > 12)
                                                 {
                                                     // Advances past the first piece before looking for
-                                                    // the key.
+                                                    // the time.
                                                     k++;
                                                     for (; temp[k] == ""; k++) ;
-                                                    string key = temp[k];
+                                                    string time = temp[k];
                                                     k++;
                                                     for (; temp[k] == ""; k++) ;
-                                                    string duration = temp[k];
+                                                    string elapsed = temp[k];
                                                     k++;
                                                     for (; temp[k] == ""; k++) ;
                                                     string hostname = temp[k];
@@ -629,26 +621,26 @@ namespace Project2
 
                                                     k++;
                                                     for (; temp[k] == ""; k++) ;
-                                                    string duration2 = temp[k];
+                                                    string codeStatus = temp[k];
                                                     k++;
                                                     for (; temp[k] == ""; k++) ;
-                                                    string size = temp[k];
+                                                    string bytes = temp[k];
                                                     k++;
                                                     for (; temp[k] == ""; k++) ;
-                                                    string m2 = temp[k];
+                                                    string method = temp[k];
                                                     k++;
                                                     for (; temp[k] == ""; k++) ;
-                                                    string m2_2 = temp[k];
+                                                    string url = temp[k];
                                                     k++;
                                                     for (; temp[k] == ""; k++) ;
-                                                    string username2 = temp[k];
+                                                    string user = temp[k];
                                                     if (byUser == true)
                                                     {
                                                         m = 0;
                                                         for (j = 0; j < numUsers; j++)
                                                         {
                                                             loguserdll.logUser tempLogUserH = (loguserdll.logUser)logUsers[j];
-                                                            if (username2 == tempLogUserH.getUser())
+                                                            if (user == tempLogUserH.getUser())
                                                             {
                                                                 m++;
                                                                 userIndex = j;
@@ -656,21 +648,22 @@ namespace Project2
                                                         }
                                                         if (m < 1)
                                                         {
-                                                            logUsers.Add(new loguserdll.logUser(username2, numUsers, ref path, true, opt.order, opt.siteOrder, ref opt.serverOffset));
+                                                            logUsers.Add(new loguserdll.logUser(user, numUsers, ref path, true, opt.order, opt.siteOrder, ref opt.serverOffset));
                                                             userIndex = j;
                                                             numUsers++;
                                                         }
                                                     }
 
-                                                    // As in the Squid branch, the null tests mean action
-                                                    // and hierarchy are simply the next two pieces.
+                                                    // As in the Squid branch, the null tests mean
+                                                    // peerstatusPeerhost and dataType are simply the next
+                                                    // two pieces.
                                                     k++;
                                                     for (; temp[k] == null; k++) ;
-                                                    string action = temp[k];
+                                                    string peerstatusPeerhost = temp[k];
                                                     k++;
                                                     for (; temp[k] == null; k++) ;
-                                                    string hierarchy = temp[k];
-                                                    ((loguserdll.logUser)logUsers[userIndex]).addSite(new recorddll.record(i, key, duration, hostname, duration2, size, m2, m2_2, username2, action, hierarchy));
+                                                    string dataType = temp[k];
+                                                    ((loguserdll.logUser)logUsers[userIndex]).addSite(new recorddll.record(i, time, elapsed, hostname, codeStatus, bytes, method, url, user, peerstatusPeerhost, dataType));
                                                 }
                                                 else
                                                 {
@@ -714,9 +707,7 @@ namespace Project2
                                                 {
                                                     line = sr.ReadLine();
                                                 }
-                                                char x = (char)9;
-
-                                                temp = line.Split(x);
+                                                temp = line.Split('\t');
                                                 
                                                 if (temp.Length == 18)
                                                 {
@@ -753,7 +744,7 @@ namespace Project2
                                                         }
                                                     }
                                                     k++;
-                                                    string username3 = temp[k];
+                                                    string user = temp[k];
                                                     m = 0;
 
                                                     if (byUser == true)
@@ -762,7 +753,7 @@ namespace Project2
                                                         for (j = 0; j < numUsers; j++)
                                                         {
                                                             loguserdll.logUser tempLogUserH = (loguserdll.logUser)logUsers[j];
-                                                            if (username3 == tempLogUserH.getUser())
+                                                            if (user == tempLogUserH.getUser())
                                                             {
                                                                 m++;
                                                                 userIndex = j;
@@ -770,47 +761,47 @@ namespace Project2
                                                         }
                                                         if (m < 1)
                                                         {
-                                                            logUsers.Add(new loguserdll.logUser(username3, numUsers,ref path, true,opt.order,opt.siteOrder,ref opt.serverOffset));
+                                                            logUsers.Add(new loguserdll.logUser(user, numUsers,ref path, true,opt.order,opt.siteOrder,ref opt.serverOffset));
                                                             userIndex = j;
                                                             numUsers++;
                                                         }
                                                     }
 
-                                                    // Fields are read by fixed position: m2 joins fields
-                                                    // 3 and 4 with a space, username2 comes from field
-                                                    // 8, size from 10, hierarchy from 12, action from
-                                                    // 14, operation from 15 and file from 16 and 17
-                                                    // joined by "/". For example fields 3 and 4 of "a"
-                                                    // and "b" give m2 "a b".
+                                                    // Fields are read by fixed position: time joins
+                                                    // fields 3 and 4 with a space, peerstatusPeerhost
+                                                    // comes from field 8, elapsed from 10, bytes from 12,
+                                                    // method from 14, url from 15 and codeStatus from 16
+                                                    // and 17 joined by "/". For example fields 3 and 4 of
+                                                    // "a" and "b" give time "a b".
                                                     k++;
                                                     k++;
-                                                    string m2 = temp[k];
+                                                    string time = temp[k];
                                                     k++;
-                                                    m2 = m2 + " " + temp[k];
-                                                    k++;
-                                                    k++;
+                                                    time = time + " " + temp[k];
                                                     k++;
                                                     k++;
-                                                    string username2 = "Not available for ISA server/" + temp[k];
                                                     k++;
                                                     k++;
-                                                    string size = temp[k];
+                                                    string peerstatusPeerhost = "Not available for ISA server/" + temp[k];
                                                     k++;
                                                     k++;
-                                                    string hierarchy = temp[k];
+                                                    string elapsed = temp[k];
                                                     k++;
                                                     k++;
-                                                    string action = temp[k];
+                                                    string bytes = temp[k];
                                                     k++;
-                                                    string operation = temp[k];
                                                     k++;
-                                                    string file = temp[k];
+                                                    string method = temp[k];
                                                     k++;
-                                                    file = file + "/" + temp[k];
-                                                    string referer = "Not available for ISA server";
+                                                    string url = temp[k];
+                                                    k++;
+                                                    string codeStatus = temp[k];
+                                                    k++;
+                                                    codeStatus = codeStatus + "/" + temp[k];
+                                                    string dataType = "Not available for ISA server";
 
-                                                    ((loguserdll.logUser)logUsers[userIndex]).addSite(new recorddll.record(i, m2, size, hostname, file, hierarchy, action, operation,
-                                                        username3, username2, referer));
+                                                    ((loguserdll.logUser)logUsers[userIndex]).addSite(new recorddll.record(i, time, elapsed, hostname, codeStatus, bytes, method, url,
+                                                        user, peerstatusPeerhost, dataType));
                                                 }
                                                 else
                                                 {
