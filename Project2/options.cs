@@ -91,7 +91,6 @@ public bool zero;
 		{
 			InitializeComponent();
 this.cmdRemove.Enabled = false;
-			this.map = map;
 			this.path = path;
 			this.log = log;
 			this.opt = opt;
@@ -884,12 +883,12 @@ this.cmdRemove.Enabled = false;
 				}	
 				
 		}
-			catch(Exception horse)
+			catch(Exception x)
 			{
-				MessageBox.Show(horse.Message);
-				log.writeLog(horse.Message);
-				log.writeLog(horse.StackTrace);
-				log.writeLog(horse.Source);
+				MessageBox.Show(x.Message);
+				log.writeLog(x.Message);
+				log.writeLog(x.StackTrace);
+				log.writeLog(x.Source);
 			}
 		}
 
@@ -1006,7 +1005,7 @@ this.cmdRemove.Enabled = false;
 		{
 						// Ensures the "log analyser" folder under the user's application data
 						// exists before a logWriter is created there.
-						string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData).ToString();
+						string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 			appData = appData+"\\";
 			if(!Directory.Exists(appData + "log analyser\\"))
 			{
