@@ -35,9 +35,7 @@ namespace DatabaseAccess
 					openConnection(constr);        
 					break;
 				case "sqlserver":
-					System.Text.StringBuilder sb;
-					sb = new System.Text.StringBuilder( "Provider=SQLOLEDB;Data Source=" + location + ";Initial Catalog=" + database + ";Integrated Security=SSPI;");
-					openConnection(sb.ToString());
+					openConnection("Provider=SQLOLEDB;Data Source=" + location + ";Initial Catalog=" + database + ";Integrated Security=SSPI;");
 					break;
 				case "MySQL":
 					MySQLConnectionString connectionString = 
@@ -79,9 +77,9 @@ namespace DatabaseAccess
 			}
 			catch (Exception err)
 			{
-				log.writeLog("Error opening connection to database " + err.Message.ToString());;
+				log.writeLog("Error opening connection to database " + err.Message);
 				errordll.error error =new errordll.error(err);
-				log.writeLog("Error connecting to Database " + err.Message.ToString());;
+				log.writeLog("Error connecting to Database " + err.Message);
 			}
 
 		}	
@@ -137,7 +135,7 @@ namespace DatabaseAccess
 			}
 				catch(Exception err)
 				{
-					log.writeLog("Error executing sql " + err.Message.ToString());;
+					log.writeLog("Error executing sql " + err.Message);
 					errordll.error error =new errordll.error(err);
 					error.writeLog("error.txt");
 					// Passed on, so callers such as InsertIntoTable see the failure.
@@ -167,7 +165,7 @@ namespace DatabaseAccess
 			}
 			catch (Exception err)
 			{
-				log.writeLog("Error executing sql " + err.Message.ToString());;
+				log.writeLog("Error executing sql " + err.Message);
 				errordll.error error =new errordll.error(err);
 				error.writeLog("error.txt");
 				// Passed on: a failed query is not an empty table.
@@ -288,7 +286,7 @@ public class DatabaseForm : System.Windows.Forms.Form
 
 		for (int i=0; i<itemCount;i++)
 			{
-			lbxActions.Items.Add(listbox[i].ToString());
+			lbxActions.Items.Add(listbox[i]);
 			}
 	}
 

@@ -218,12 +218,10 @@ namespace Project2
 		private void menuItem1_Click(object sender, System.EventArgs e)
 		{
             siteInformation sI = new siteInformation();
-            recorddll.record[] noteR = new recorddll.record[loadD.newSize];
             for (int i = 0; i < numBad; i++)
             {
                 if (bad[i].getName() == (Convert.ToString(lbxBad.SelectedItem)))
                 {
-                    noteR = bad[i].getData();
                     int w = bad[i].getNumData();
                     // The site list holds the selected user's records in order, so a row index
                     // equals a record index.
@@ -246,12 +244,10 @@ namespace Project2
 		/// </summary>
 		private void menuItem3_Click(object sender, System.EventArgs e)
 		{
-            recorddll.record[] noteR = new recorddll.record[loadD.newSize];
             for (int i = 0; i < numBad; i++)
             {
                 if (bad[i].getName() == (Convert.ToString(lbxBad.SelectedItem)))
                 {
-                    noteR = bad[i].getData();
                     int w = bad[i].getNumData();
                     for (int j = 0; j < w; j++)
                     {
@@ -283,7 +279,7 @@ namespace Project2
 		/// </summary>
 		public static string dataPath()
 		{
-            string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData).ToString();
+            string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
             path += "\\kraken reports\\";
             return path;
 		}
@@ -294,14 +290,12 @@ namespace Project2
 		/// </summary>
 		private void menuItem2_Click(object sender, System.EventArgs e)
 		{//show filters which caused the site to be blocked
-            recorddll.record[] noteR = new recorddll.record[loadD.newSize];
             int w;
             string path = dataPath();
             for (int i = 0; i < numBad; i++)
             {
                 if (bad[i].getName() == (Convert.ToString(lbxBad.SelectedItem)))
                 {
-                    noteR = bad[i].getData();
                     w = bad[i].getNumData();
                     for (int j = 0; j < w; j++)
                     {

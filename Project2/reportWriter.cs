@@ -42,8 +42,6 @@ namespace Project2
 			if( !Directory.Exists( data.path + "reports/" ) )
 				Directory.CreateDirectory( data.path + "reports/" );
 
-			string reportPath = data.path + "reports/";
-
 			StreamWriter report = null;
 			string reportName = "";
 
@@ -129,7 +127,6 @@ namespace Project2
 			if( !Directory.Exists( data.path + "reports/" ) )
 				Directory.CreateDirectory( data.path + "reports/" );
 
-			string reportPath = data.path + "reports/";
 			StreamWriter report = null;
 			string reportName = "";
 			string user;
@@ -225,7 +222,7 @@ namespace Project2
 
 				report.WriteLine( "<strong>Cumulative Totals For Proxy Cache Server</strong><br /><table style=\"width: 70%; margin-right: 15%; margin-left: 15%; border: solid 1px\">" );
 				if( opt.showNumUsers == true )
-					report.WriteLine( "<tr><td style=\"width: 65%;\">Total Number Of Users:</td><td>" + Convert.ToString( data.numUsers ) + "</td></tr>" );
+					report.WriteLine( "<tr><td style=\"width: 65%;\">Total Number Of Users:</td><td>" + data.numUsers + "</td></tr>" );
 
 				// write out total downloads
 				if( opt.showTotalDownloads == true )
@@ -237,15 +234,15 @@ namespace Project2
 
 				// write out average download rate
 				if( opt.showDownloadRate == true )
-					report.WriteLine( "<tr><td>Average Download Rate:</td><td>" + Math.Round(( totDRate / (decimal)Math.Max( data.numUsers, 1 ) ), 2) + " Kbps</td></tr>" );
+					report.WriteLine( "<tr><td>Average Download Rate:</td><td>" + Math.Round(( totDRate / Math.Max( data.numUsers, 1 ) ), 2) + " Kbps</td></tr>" );
 
 				// write out average cache hits
 				if( opt.showCacheHit == true )
-					report.WriteLine( "<tr><td>Average Cache Hit Rate:</td><td>" + Math.Round(( totHRate / (decimal)Math.Max( data.numUsers, 1 ) ), 2) + " %</td></tr>" );
+					report.WriteLine( "<tr><td>Average Cache Hit Rate:</td><td>" + Math.Round(( totHRate / Math.Max( data.numUsers, 1 ) ), 2) + " %</td></tr>" );
 
 				// write out average cache denied
 				if( opt.showCacheDenied == true )
-					report.WriteLine( "<tr><td>Average Cache Denied Rate:</td><td>" + Math.Round(( totDenRate / (decimal)Math.Max( data.numUsers, 1 ) ), 2) + " %</td></tr>" );
+					report.WriteLine( "<tr><td>Average Cache Denied Rate:</td><td>" + Math.Round(( totDenRate / Math.Max( data.numUsers, 1 ) ), 2) + " %</td></tr>" );
 
 				// write out total bad sites
 				if( opt.checkBad == true )
@@ -253,7 +250,7 @@ namespace Project2
 
 				// write out msn messenger percentage
 				if( opt.showMSN == true )
-					report.WriteLine( "<tr><td>Average Percentage of MSN Messenger:</td><td>" + Math.Round(( totMRate / (decimal)Math.Max( data.numUsers, 1 ) ), 2) + "%</td></tr>" );
+					report.WriteLine( "<tr><td>Average Percentage of MSN Messenger:</td><td>" + Math.Round(( totMRate / Math.Max( data.numUsers, 1 ) ), 2) + "%</td></tr>" );
 
 
 				report.WriteLine( "</table>" );

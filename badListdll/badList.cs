@@ -123,14 +123,14 @@ namespace badListdll
             for (i = 0; i < numList; i++)
             {
                 Unot = false;
-                if (Convert.ToBoolean(lk.isLike(url, list[i])))
+                if (lk.isLike(url, list[i]))
                 {
                     // then check EXCLUSIONS
                     for (j = 0; j < numUlist; j++)
                     {
                         // Any exception pattern that matches the URL cancels the match, whichever
                         // blocked pattern it was.
-                        if (Convert.ToBoolean(lk.isLike(url, Ulist[j]))) Unot = true; ;
+                        if (lk.isLike(url, Ulist[j])) Unot = true;
                     }
                     // if we pass, count the match
                     if (Unot == false) n = n + 1;
@@ -156,12 +156,12 @@ namespace badListdll
             for (i = 0; i < numList; i++)
             {
                 Unot = false;
-                if (Convert.ToBoolean(lk.isLike(url, list[i])))
+                if (lk.isLike(url, list[i]))
                 {
                     // then check EXCLUSIONS
                     for (j = 0; j < numUlist; j++)
                     {
-                        if (Convert.ToBoolean(lk.isLike(url, Ulist[j]))) Unot = true; ;
+                        if (lk.isLike(url, Ulist[j])) Unot = true;
                     }
                     // if we pass, remember the matching expression
                     if (Unot == false) retS = list[i];

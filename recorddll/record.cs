@@ -515,7 +515,7 @@ namespace recorddll
 			{
 				// elapsed is assumed to be milliseconds; "1500" gives "1.5 Seconds". Single
 				// precision can show rounding noise on large values.
-				elapsedSeconds = Convert.ToSingle(elapsed)/Convert.ToSingle(1000) + " Seconds";
+				elapsedSeconds = Convert.ToSingle(elapsed)/1000 + " Seconds";
 			}
 			catch(Exception ioe)
 			{
