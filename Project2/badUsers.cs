@@ -90,7 +90,7 @@ namespace Project2
             this.lbxBadSites.TabIndex = 2;
             this.lbxBadSites.DoubleClick += new System.EventHandler(this.menuItem3_Click);
             this.lbxBadSites.MouseUp += new System.Windows.Forms.MouseEventHandler(this.cmBadSites_show);
-            this.lbxBadSites.SelectedIndexChanged += new System.EventHandler(this.listBox1_SelectedIndexChanged);
+            this.lbxBadSites.SelectedIndexChanged += new System.EventHandler(this.lbxBadSites_SelectedIndexChanged);
             // 
             // cmbadSites
             // 
@@ -188,7 +188,7 @@ namespace Project2
             bLU.ShowDialog();
         }
 
-		private void listBox1_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void lbxBadSites_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 		}
        

@@ -66,7 +66,7 @@ namespace Project2
             this.lbxSiteItems.Name = "lbxSiteItems";
             this.lbxSiteItems.Size = new System.Drawing.Size(496, 433);
             this.lbxSiteItems.TabIndex = 0;
-            this.lbxSiteItems.DoubleClick += new System.EventHandler(this.siteInformation);
+            this.lbxSiteItems.DoubleClick += new System.EventHandler(this.lbxSiteItems_DoubleClick);
             // 
             // itemsAccessed
             // 
@@ -119,7 +119,7 @@ namespace Project2
         /// Opens a detail window for the double-clicked entry; a double-click on empty space gives
         /// SelectedIndex -1 and is ignored.
         /// </summary>
-        private void siteInformation(object sender, System.EventArgs e)
+        private void lbxSiteItems_DoubleClick(object sender, System.EventArgs e)
         {
             int index = lbxSiteItems.SelectedIndex;
             // Guards both the no-selection case and a list longer than the record array.
@@ -1226,7 +1226,7 @@ namespace Project2
         /// Resolves the hostname given to the constructor and shows the result; with the
         /// parameterless constructor hostname is null and the failure is swallowed.
         /// </summary>
-        public void Thread1()
+        public void showHostName()
         {
             try
             {

@@ -312,7 +312,7 @@ namespace Project2
 			if (lbxUsers.SelectedIndex < 0)
 				return;
 			nameService names = new nameService(Convert.ToString(lbxUsers.SelectedItem));
-			new Thread(new ThreadStart(names.Thread1)).Start();
+			new Thread(new ThreadStart(names.showHostName)).Start();
 		}
 	}
 }
