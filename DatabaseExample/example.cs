@@ -22,6 +22,11 @@ namespace DatabaseExample
 			int numActions = 0;
 			logWriterdll.logWriter log = new logWriterdll.logWriter(Path.GetTempPath());
 			Database db = new Database("MySQL", args[0], args[1], args[2], args[3], ref log);
+			if (!db.IsOpen())
+			{
+				Console.WriteLine("IsOpen: " + db.IsOpen());
+				return;
+			}
 			actions[numActions++] = "Connected to " + args[1] + " on " + args[0];
 
 			db.createTable("data", "prikey int, time varchar(32), elapsed varchar(16), remoteHost varchar(64), codeStatus varchar(64), bytes varchar(16), method varchar(16), url varchar(255), user varchar(64), peerstatusPeerhost varchar(64), dataType varchar(64), site varchar(255)");
